@@ -1,0 +1,9 @@
+using System;
+
+namespace SeldeTec.FAQ
+{
+    public class InfoEventArgs : EventArgs
+    {
+        public string Info { get; set; }
+    }
+}

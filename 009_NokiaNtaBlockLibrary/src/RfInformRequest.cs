@@ -1,0 +1,72 @@
+using System;
+using System.ComponentModel;
+using Nokia.NtaBlockLibrary.UISupport;
+
+namespace Nokia.NtaBlockLibrary
+{
+    /// <summary>
+    /// Request that carries a single 16-bit information value.
+    /// </summary>
+    [Serializable]
+    [TypeConverter(typeof(PropertySorter))]
+    public sealed class RfInformRequest : SubBlock
+	{
+		#region Constructor
+		public RfInformRequest()
+		{}
+
+        public RfInformRequest(ushort information)
+        {            
+            Information = information;
+		}
+
+		#endregion
+				
+		#region Property
+		
+		[PropertyOrderAttribute(0)]
+		public override SubBlockType SubBlockType
+		{
+			get{ return SubBlockType.RfInformRequest; }
+        }
+
+        /// <summary>
+        /// Marked NonSerialized, so binary serialization leaves this value out.
+        /// </summary>
+        [NonSerialized]
+        private ushort information;
+        [PropertyOrderAttribute(1)]
+        [Description("Data to write")]
+        public ushort Information
+        {
+            get { return information; }
+            set { information = value; }
+        }
+		#endregion
+	}
+}
+namespace Nokia.NtaBlockLibrary
+{
+    /// <summary>
+    /// Response that carries only the status and info held by the base class.
+    /// </summary>
+    public sealed class RfInformResponse : ResponseSubBlock
+	{
+				
+		#region constructor
+        public RfInformResponse()
+        { }
+
+        public RfInformResponse(int status, int info) : base(status, info) { }
+
+		#endregion
+
+		#region Property
+			
+		public override SubBlockType SubBlockType
+		{
+			get { return SubBlockType.RfInformResponse; }
+		}
+		#endregion
+	}
+}
