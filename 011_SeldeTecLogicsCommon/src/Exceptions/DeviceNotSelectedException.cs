@@ -1,0 +1,13 @@
+namespace SeldeTec.Logics.Common.Exceptions
+{
+    using System;
+
+    [Serializable]
+    public class DeviceNotSelectedException : Exception
+    {
+        public DeviceNotSelectedException(string message)
+            : base(message)
+        {
+        }
+    }
+}
