@@ -285,7 +285,7 @@ namespace SeldeTec.DeviceConnection
                 return;
             }
 
-            const string URL_FORMAT = "https://warranty-service.example/api/wal/care/warranty/?locale={0}&deviceId={1}";
+            string URL_FORMAT = (System.Configuration.ConfigurationManager.AppSettings["WarrantyServiceAddress"] ?? "https://warranty-service.example") + "/api/wal/care/warranty/?locale={0}&deviceId={1}";
 
             try
             {
