@@ -12,7 +12,7 @@ using SeldeTec.Tracer;
 
 namespace SeldeTec.DeviceReceipts
 {
-    using DeviceConnection.WarrantyCheckLogic;
+    using static DeviceConnection.WarrantyCheckLogic;
     using Report = DeviceTests.Tests.TestSet.Report;
 
     public class DeviceReceiptsLogic : ILogic, IDisposable

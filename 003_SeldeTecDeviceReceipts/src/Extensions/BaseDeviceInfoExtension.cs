@@ -7,7 +7,7 @@ namespace SeldeTec.DeviceReceipts.Extensions
 {
     public static class BaseDeviceInfoExtension
     {
-        public static string ExceptionToString(Exception ex)
+        public static string ExceptionToString(this Exception ex)
         {
             if (ex == null)
             {

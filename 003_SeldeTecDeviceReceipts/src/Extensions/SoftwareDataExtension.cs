@@ -13,7 +13,7 @@ namespace SeldeTec.DeviceReceipts.Extensions
             {
                 case BaseDeviceInfo.SoftwareData.SoftwareState.NotChecked: key = "SoftwareVersion_NotChecked"; break;
                 case BaseDeviceInfo.SoftwareData.SoftwareState.NotVerified: key = "SoftwareVersion_NotVerified"; break;
-                case BaseDeviceInfo.SoftwareData.SoftwareState.ErrorChecking: key = "SoftwareVersion_ErrorCheckingLatestSoftware"; break;
+                case BaseDeviceInfo.SoftwareData.SoftwareState.ErrorCheckingLatestSoftware: key = "SoftwareVersion_ErrorCheckingLatestSoftware"; break;
                 case BaseDeviceInfo.SoftwareData.SoftwareState.OutOfDate: key = "SoftwareVersion_OutOfDate"; break;
                 case BaseDeviceInfo.SoftwareData.SoftwareState.UpToDate: key = "SoftwareVersion_UpToDate"; break;
                 default: Tracer<BaseDeviceInfo.SoftwareData>.WriteError(string.Format("Missing implementation: state is unknown: {0}", softwareData.State)); key = string.Empty; break;

@@ -33,7 +33,7 @@ namespace SeldeTec.DeviceReceipts.Extensions
             {
                 case BaseDeviceInfo.VidData.VidState.NotChecked:
                     return isError ? "Warranty_NotChecked" : "SoftwareVersion_NotChecked";
-                case BaseDeviceInfo.VidData.VidState.Invalid:
+                case BaseDeviceInfo.VidData.VidState.NotValid:
                     return "Warranty_NotValid";
                 case BaseDeviceInfo.VidData.VidState.Valid:
                     return "{0}";

@@ -15,7 +15,7 @@ namespace SeldeTec.DeviceReceipts.Extensions
                 return LocalizationManager.GetTranslation(key);
             }
 
-            if (warrantyData.State == BaseDeviceInfo.WarrantyData.WarrantyState.Valid)
+            if (warrantyData.State == BaseDeviceInfo.WarrantyData.WarrantyState.Unknown)
             {
                 return BaseDeviceInfoExtension.ExceptionToString(warrantyData.Exception);
             }
@@ -30,7 +30,7 @@ namespace SeldeTec.DeviceReceipts.Extensions
             {
                 case BaseDeviceInfo.WarrantyData.WarrantyState.NotChecked:
                     return isError ? "Warranty_NotChecked" : "SoftwareVersion_NotChecked";
-                case BaseDeviceInfo.WarrantyData.WarrantyState.Invalid:
+                case BaseDeviceInfo.WarrantyData.WarrantyState.NotValid:
                     return "Warranty_NotValid";
                 case BaseDeviceInfo.WarrantyData.WarrantyState.OutOfWarranty:
                     return "OutOfWarranty";

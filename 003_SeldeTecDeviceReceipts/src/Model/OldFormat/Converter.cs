@@ -9,9 +9,9 @@ namespace SeldeTec.DeviceReceipts.Model.OldFormat
     public static class Converter
     {
         /// <summary>
-        /// Builds a current TestSet from an older one. Warranty and VID are marked
-        /// UnknownInRtmMode, because the older record only holds their text. The warranty text is
-        /// carried as the exception message.
+        /// Builds a current TestSet from an older one. Warranty is marked Unknown and VID
+        /// NotChecked, because the older record only holds their text. The warranty text is
+        /// carried as the exception message and the VID text as the number.
         /// </summary>
         public static TestSet Convert(NokiaFinalTestApp.DeviceTests.Tests.TestSet testSet)
         {
@@ -22,24 +22,24 @@ namespace SeldeTec.DeviceReceipts.Model.OldFormat
             switch (testSet.VersionState)
             {
                 case NokiaFinalTestApp.DeviceTests.Tests.TestSet.SoftwareUpdateVersionState.Latest:
-                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.Latest;
+                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.UpToDate;
                     break;
                 case NokiaFinalTestApp.DeviceTests.Tests.TestSet.SoftwareUpdateVersionState.Old:
-                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.Old;
+                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.OutOfDate;
                     break;
                 case NokiaFinalTestApp.DeviceTests.Tests.TestSet.SoftwareUpdateVersionState.New:
-                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.New;
+                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.UpToDate;
                     break;
                 case NokiaFinalTestApp.DeviceTests.Tests.TestSet.SoftwareUpdateVersionState.Unknown:
-                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.Unknown;
+                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.NotChecked;
                     break;
                 case NokiaFinalTestApp.DeviceTests.Tests.TestSet.SoftwareUpdateVersionState.NotOrdered:
-                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.NotOrdered;
+                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.NotVerified;
                     break;
-                // Any software state not listed here falls back to Old rather than throwing,
+                // Any software state not listed here falls back to OutOfDate rather than throwing,
                 // unlike the other mappings.
                 default:
-                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.Old;
+                    softState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState.OutOfDate;
                     break;
             }
 
@@ -50,8 +50,8 @@ namespace SeldeTec.DeviceReceipts.Model.OldFormat
                 testSet.Imei, software,
                 null)
             {
-                Warranty = new SeldeTec.DeviceConnection.Model.BaseDeviceInfo.WarrantyData(SeldeTec.DeviceConnection.Model.BaseDeviceInfo.WarrantyData.WarrantyState.UnknownInRtmMode, new Exception(testSet.Warranty)),
-                Vid = new SeldeTec.DeviceConnection.Model.BaseDeviceInfo.VidData(testSet.Vid, SeldeTec.DeviceConnection.Model.BaseDeviceInfo.VidData.VidState.UnknownInRtmMode, null),
+                Warranty = new SeldeTec.DeviceConnection.Model.BaseDeviceInfo.WarrantyData(SeldeTec.DeviceConnection.Model.BaseDeviceInfo.WarrantyData.WarrantyState.Unknown, new Exception(testSet.Warranty)),
+                Vid = new SeldeTec.DeviceConnection.Model.BaseDeviceInfo.VidData(testSet.Vid, SeldeTec.DeviceConnection.Model.BaseDeviceInfo.VidData.VidState.NotChecked, null),
                 AdditionalInfo = testSet.AdditionalInfo,
                 Created = testSet.Created
             };
@@ -94,7 +94,7 @@ namespace SeldeTec.DeviceReceipts.Model.OldFormat
             switch (mode)
             {
                 case NokiaFinalTestApp.DeviceConnection.ModeSwitcherLogic.Mode.Flashing:
-                    return SeldeTec.DeviceConnection.ModeSwitcherLogic.Mode.Flashing;
+                    return SeldeTec.DeviceConnection.ModeSwitcherLogic.Mode.Flash;
                 case NokiaFinalTestApp.DeviceConnection.ModeSwitcherLogic.Mode.Normal:
                     return SeldeTec.DeviceConnection.ModeSwitcherLogic.Mode.Normal;
                 default:
