@@ -5,8 +5,13 @@ namespace SeldeTec.Application
     /// <summary>
     /// The supply-chain server, which signs users in and gives phones' VIDs.
     /// </summary>
-    public class SupplyChainLogic
+    public class SupplyChainLogic : ConfiguredLogic
     {
+        public SupplyChainLogic(FiReConfigurationLogic configuration)
+            : base(configuration)
+        {
+        }
+
         /// <summary>
         /// The server's address: the appSetting "SupplyChainAddress" of the host's .config.
         /// </summary>
