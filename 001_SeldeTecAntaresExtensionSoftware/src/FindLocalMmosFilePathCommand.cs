@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Microsoft.Antares;
 using Microsoft.Antares.Command;
-using Microsoft.Antares.Tracing;
+using SeldeTec.Tracer;
 using Nokia.Packages.TestModePackage;
 
 namespace SeldeTec.AntaresExtension.SoftwareRepository

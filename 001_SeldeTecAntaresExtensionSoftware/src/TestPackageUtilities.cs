@@ -216,7 +216,7 @@ namespace SeldeTec.AntaresExtension.SoftwareRepository
                                             {
                                                 // Both range ends and the device version lose their
                                                 // last three characters before comparing, so
-                                                // "1.2.003" becomes "1.2".
+                                                // "1.2.03" becomes "1.2".
                                                 var compatibilityFrom = TrimVariantVersionDigits(usecaseCompatibility.Attributes["from"].Value);
                                                 var compatibilityTo = TrimVariantVersionDigits(usecaseCompatibility.Attributes["to"].Value);
                                                 var displayedVersion = TrimVariantVersionDigits(softwareVersion);
