@@ -212,7 +212,7 @@ namespace SeldeTec.FAQ
 
                 case FETCHERSTATE.FETCHING_FAQLIST:
 
-                    Fetcher.FetchFaqList(search.SelectedProduct, search.SelectedCategory, null);
+                    Fetcher.FetchFaqList(search.SelectedProduct, search.SelectedCategory, search.SelectedTextQuery);
                     break;
 
                 case FETCHERSTATE.FETCHING_FAQCONTENT:

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Net;
 using System.Xml;
@@ -228,9 +229,9 @@ namespace SeldeTec.FAQ
 
         public void Initialize()
         {
-            if (this.FetcherState == FETCHERSTATE.NOT_STARTED)
+            if (this.FetcherState == FETCHERSTATE.UNINITIALIZED)
             {
-                this.server = new ServerObject("NCSS PROD", "http://ncss.example", "/ncssrest/service/");
+                this.server = new ServerObject("NCSS PROD", ConfigurationManager.AppSettings["FaqServerAddress"] ?? "http://ncss.example", int.Parse(ConfigurationManager.AppSettings["FaqServerPort"] ?? "-1"), "/ncssrest/service/");
                 this.FetcherState = FETCHERSTATE.IDLE;
             }
         }
@@ -540,8 +541,9 @@ namespace SeldeTec.FAQ
                         this.selectedFaqObject.FaqContentXHTLM = htmlDoc;
                     }
                 }
-                catch (XmlException)
+                catch (XmlException exception)
                 {
+                    this.Error = exception;
                     this.FetcherState = FETCHERSTATE.FAIL;
                     return; // Old FAQObjects remains.
                 }
@@ -703,8 +705,9 @@ namespace SeldeTec.FAQ
                         this.ResultFAQList.Add(obj); // Store objects.
                     }
                 }
-                catch (XmlException)
+                catch (XmlException exception)
                 {
+                    this.Error = exception;
                     this.FetcherState = FETCHERSTATE.FAIL;
                     return; // Old FAQObjects remains.
                 }
@@ -848,8 +851,9 @@ namespace SeldeTec.FAQ
                             throw new InvalidOperationException("Unimplemented meta fetching for UNKNOWN-field.");
                     }
                 }
-                catch (XmlException)
+                catch (XmlException exception)
                 {
+                    this.Error = exception;
                     this.FetcherState = FETCHERSTATE.FAIL;
                     return; // Old FAQObjects remains.
                 }

@@ -6,6 +6,7 @@
 namespace SeldeTec.Stubs.WebServices
 {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
     using System.Net;
     using System.Text;
@@ -112,8 +113,75 @@ namespace SeldeTec.Stubs.WebServices
                 return new XElement("vid", vid.Attribute("number"), vid.Attribute("activationDate")).ToString();
             }
 
+            const string Faq = "/ncssrest/service/";
+            if (path.StartsWith(Faq, StringComparison.Ordinal) && request.Headers["Apikey"] != null)
+            {
+                string answer = AnswerFaq(path.Substring(Faq.Length).Split('/'), query, data);
+                if (answer != null)
+                {
+                    return answer;
+                }
+            }
+
             status = 404;
             return "Not found";
+        }
+
+        /// <summary>
+        /// The FAQ content server: util/products, content/{locale}/userguidance/{product}/metadata/category,
+        /// content/{locale}/FAQS?..., content/{locale}/whatsnew/{product}?... and each article's
+        /// apipath, content/{locale}/article/{id}. Null when nothing is there.
+        /// </summary>
+        private static string AnswerFaq(string[] parts, System.Collections.Specialized.NameValueCollection query, XElement data)
+        {
+            if (parts.Length == 2 && parts[0] == "util" && parts[1] == "products")
+            {
+                return new XElement("results", data.Elements("product").Select(p => new XElement(
+                    "product", new[] { "id", "name", "type", "platform" }.Select(a => new XElement(a, (string)p.Attribute(a)))))).ToString();
+            }
+
+            if (parts.Length < 3 || parts[0] != "content")
+            {
+                return null;
+            }
+
+            string locale = parts[1];
+            var articles = data.Elements("article").Where(a => (string)a.Attribute("locale") == locale);
+            switch (parts[2])
+            {
+                case "userguidance":
+                    return new XElement("results", new XElement("valuelist", data.Elements("category")
+                        .Where(c => parts.Length > 3 && (string)c.Attribute("product") == parts[3])
+                        .Select(c => new XElement("value", c.Attribute("name"), c.Attribute("description"), c.Attribute("features"), c.Value)))).ToString();
+                case "FAQS":
+                    string text = query["textquery"];
+                    return Items(articles.Where(a =>
+                        (string.IsNullOrEmpty(query["category"]) || (string)a.Attribute("category") == query["category"])
+                        && (string.IsNullOrEmpty(query["product_id"]) || (string)a.Attribute("product") == query["product_id"])
+                        && (string.IsNullOrEmpty(text) || ((string)a.Attribute("title") + " " + a.Value).IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0)));
+                case "whatsnew":
+                    return Items(articles.Where(a => (bool?)a.Attribute("whatsnew") == true && parts.Length > 3 && (string)a.Attribute("product") == parts[3]));
+                case "article":
+                    var article = articles.FirstOrDefault(a => parts.Length > 3 && (string)a.Attribute("id") == parts[3]);
+                    return article == null ? null : (article.HasElements ? article.Elements().First().ToString() : article.Value);
+                default:
+                    return null;
+            }
+        }
+
+        private static string Items(IEnumerable<XElement> articles)
+        {
+            return new XElement("results", new XElement("items", articles.Select(a => new XElement(
+                "item",
+                new XElement("id", (string)a.Attribute("id")),
+                new XElement("type", "faq"),
+                new XElement("source", "standin"),
+                new XElement("locale", (string)a.Attribute("locale")),
+                new XElement("title", (string)a.Attribute("title")),
+                new XElement("modifydate", (string)a.Attribute("modifydate")),
+                new XElement("releasedate", (string)a.Attribute("releasedate")),
+                new XElement("apipath", a.Attribute("locale").Value + "/article/" + a.Attribute("id").Value),
+                new XElement("xdbtime", (string)a.Attribute("modifydate")))))).ToString();
         }
 
         private static bool SignedIn(HttpListenerRequest request, XElement data)

@@ -21,7 +21,7 @@ namespace SeldeTec.Tests
 
     using SoftwareState = SeldeTec.DeviceConnection.Model.BaseDeviceInfo.SoftwareData.SoftwareState;
 
-    [Collection("Devices")]
+    [Collection("Shared")]
     public class DeviceConnectionTests : IDisposable
     {
         private readonly UsbConnectivity connectivity = new UsbConnectivity();

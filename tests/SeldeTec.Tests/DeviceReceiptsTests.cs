@@ -20,7 +20,7 @@ namespace SeldeTec.Tests
     using UsbConnectivity = SeldeTec.Connectivity.Connectivity;
     using Old = NokiaFinalTestApp.DeviceTests.Tests;
 
-    [Collection("Devices")]
+    [Collection("Shared")]
     public class DeviceReceiptsTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());

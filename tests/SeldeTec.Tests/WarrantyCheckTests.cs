@@ -15,7 +15,7 @@ namespace SeldeTec.Tests
     using WarrantyState = SeldeTec.DeviceConnection.WarrantyCheckLogic.WarrantyData.WarrantyState;
     using VidState = SeldeTec.DeviceConnection.WarrantyCheckLogic.VidData.VidState;
 
-    [Collection("Devices")]
+    [Collection("Shared")]
     public class WarrantyCheckTests : IClassFixture<WebServiceFixture>, IDisposable
     {
         private readonly UsbConnectivity connectivity = new UsbConnectivity();
