@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Xml.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
-using Nokia.NtaBlockLibrary.AudioSubBlocks;
 
 
 namespace Nokia.NtaBlockLibrary
@@ -45,6 +44,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class AudioMultipleMicMeasureRequest : SubBlock, ISerializable
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private AudioMultipleMicMeasureRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         /// <summary>
         /// Marked NonSerialized, so binary serialization skips this field; XML carries it through
         /// InputChannelUInt16 instead, since InputChannel is XmlIgnore.

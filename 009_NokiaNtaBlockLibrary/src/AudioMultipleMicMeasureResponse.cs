@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Nokia.NtaBlockLibrary.UISupport;
-using Nokia.NtaBlockLibrary.AudioSubBlocks;
 
 namespace Nokia.NtaBlockLibrary
 {

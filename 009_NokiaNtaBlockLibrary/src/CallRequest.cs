@@ -8,6 +8,14 @@ namespace Nokia.NtaBlockLibrary
     [Serializable]
     public sealed class CallRequest : SubBlock, ISerializable
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private CallRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         [NonSerialized]
         RFMode protocol;
         short band;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
-using Nokia.NtaBlockLibrary.CdmaSubBlocks;
 
 namespace Nokia.NtaBlockLibrary
 {

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Nokia.NtaBlockLibrary.CdmaSubBlocks;
 using Nokia.NtaBlockLibrary.UISupport;
 
 namespace Nokia.NtaBlockLibrary

@@ -3,7 +3,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
-using Nokia.NtaBlockLibrary.CdmaSubBlocks;
 
 namespace Nokia.NtaBlockLibrary
 {

@@ -23,6 +23,14 @@ namespace Nokia.NtaBlockLibrary
     public sealed class EndCallRequest : SubBlock, ISerializable
     {
         /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private EndCallRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        /// <summary>
         /// Never assigned or exposed by any member of this class.
         /// </summary>
         uint triggerLevel;

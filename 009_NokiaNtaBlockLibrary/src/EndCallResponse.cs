@@ -1,5 +1,4 @@
 using Nokia.NtaBlockLibrary.UISupport;
-using Nokia.NtaBlockLibrary.RfSubBlocks;
 using Nokia.NtaBlockLibrary.InstrumentSubBlocks;
 
 namespace Nokia.NtaBlockLibrary

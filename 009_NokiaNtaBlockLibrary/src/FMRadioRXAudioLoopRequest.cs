@@ -14,6 +14,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class FMRadioRXAudioLoopRequest : SubBlock, ISerializable
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private FMRadioRXAudioLoopRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         #region Constructor
 
         public FMRadioRXAudioLoopRequest()

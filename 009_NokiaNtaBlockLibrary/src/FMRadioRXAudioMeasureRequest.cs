@@ -14,6 +14,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class FMRadioRXAudioMeasureRequest : SubBlock, ISerializable
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private FMRadioRXAudioMeasureRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         #region constructor
         public FMRadioRXAudioMeasureRequest()
         { }

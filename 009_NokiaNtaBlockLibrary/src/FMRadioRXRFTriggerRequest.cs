@@ -14,6 +14,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class FMRadioRXRFTriggerRequest : SubBlock, ISerializable
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private FMRadioRXRFTriggerRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         #region Constructor
 
         public FMRadioRXRFTriggerRequest()

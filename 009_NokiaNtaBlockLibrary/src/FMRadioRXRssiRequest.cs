@@ -13,6 +13,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class FMRadioRXRssiRequest : SubBlock, ISerializable
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private FMRadioRXRssiRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         #region Constructor
 
         public FMRadioRXRssiRequest()

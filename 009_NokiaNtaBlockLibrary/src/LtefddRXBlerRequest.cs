@@ -17,6 +17,14 @@ namespace Nokia.NtaBlockLibrary
     public sealed class LtefddRXBlerRequest : LtefddSubBlock, ISerializable
 
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private LtefddRXBlerRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         #region Members
 
         /// <summary>

@@ -15,6 +15,14 @@ namespace Nokia.NtaBlockLibrary
     public sealed class LtefddTXAlignRequest : LtefddSubBlock, ISerializable
     {
         /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private LtefddTXAlignRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        /// <summary>
         /// durarion of measurement specially needed for CW 
         /// Valid Range: [0.001 ms,25ms]
         /// Valid Steps: 1µs

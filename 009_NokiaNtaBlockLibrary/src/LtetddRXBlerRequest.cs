@@ -15,6 +15,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class LtetddRXBlerRequest : LtetddSubBlock, ISerializable
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private LtetddRXBlerRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
 
         #region Members
 

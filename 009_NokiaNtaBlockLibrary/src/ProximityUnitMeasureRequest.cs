@@ -13,6 +13,14 @@ namespace Nokia.NtaBlockLibrary
     public sealed class ProximityUnitMeasureRequest : SubBlock, ISerializable
     {
         /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private ProximityUnitMeasureRequest(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
+        /// <summary>
         /// Time is in milliseconds, and as a ushort it is limited to 0 to 65535 ms.
         /// </summary>
         ushort time;

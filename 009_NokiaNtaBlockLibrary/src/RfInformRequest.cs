@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 using Nokia.NtaBlockLibrary.UISupport;
 
@@ -11,6 +12,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class RfInformRequest : SubBlock
 	{
+		/// <summary>
+		/// Binary deserialization: SubBlock restores the fields.
+		/// </summary>
+		private RfInformRequest(SerializationInfo info, StreamingContext context)
+		    : base(info, context)
+		{
+		}
+
 		#region Constructor
 		public RfInformRequest()
 		{}

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Xml.Serialization;
 
@@ -14,6 +15,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class RfInitRequest : SubBlock, System.Runtime.Serialization.ISerializable
 	{
+		/// <summary>
+		/// Binary deserialization: SubBlock restores the fields.
+		/// </summary>
+		private RfInitRequest(SerializationInfo info, StreamingContext context)
+			: base(info, context)
+		{
+		}
+
 		#region Constructor
         public RfInitRequest()
         {}

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 using Nokia.NtaBlockLibrary.UISupport;
 
@@ -11,6 +12,14 @@ namespace Nokia.NtaBlockLibrary
     [TypeConverter(typeof(PropertySorter))]
     public sealed class RfInitResponse : ResponseSubBlock
     {        
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private RfInitResponse(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         public RfInitResponse() {}
         public RfInitResponse(int status, int info) : base(status, info) {}
 

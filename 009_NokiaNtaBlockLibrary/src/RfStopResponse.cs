@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 using System.ComponentModel;
 
 namespace Nokia.NtaBlockLibrary
@@ -11,6 +12,14 @@ namespace Nokia.NtaBlockLibrary
     [Serializable]
     public sealed class RfStopResponse : ResponseSubBlock  
     {
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private RfStopResponse(SerializationInfo info, StreamingContext context)
+            : base(info, context)
+        {
+        }
+
         /// <summary>
         /// The class is kept so that this response type can still be represented, even though it is
         /// described as obsolete.

@@ -7,8 +7,7 @@ using Nokia.NtaBlockLibrary.InstrumentSubBlocks.Inofficial;
 namespace Nokia.NtaBlockLibrary.InstrumentSubBlocks
 {
     // XmlSerializer needs every concrete subclass listed here to handle InstrumentExtension-typed
-    // members; a subclass left off fails at runtime when serialized. Cdma2kRXFerMeasure and
-    // Cdma2kRXLevelMeasure below are not in this list.
+    // members; a subclass left off fails at runtime when serialized.
     [XmlInclude(typeof(InstrumentIgnore))]
     [XmlInclude(typeof(InstrumentOnly))]
     [XmlInclude(typeof(InstrumentRetrigger))]
@@ -56,6 +55,12 @@ namespace Nokia.NtaBlockLibrary.InstrumentSubBlocks
     [XmlInclude(typeof(Cdma2kTXAcprMeasure))]
     [XmlInclude(typeof(Cdma2kTXEvmMeasure))]
     [XmlInclude(typeof(Cdma2kTXObwMeasure))]
+    [XmlInclude(typeof(Cdma2kRXFerMeasure))]
+    [XmlInclude(typeof(Cdma2kRXLevelMeasure))]
+    //
+    [XmlInclude(typeof(TdscdmaRXBerMeasure))]
+    [XmlInclude(typeof(TdscdmaRXLevelMeasure))]
+    [XmlInclude(typeof(TdscdmaTXCLPCMeasure))]
     //
     [XmlInclude(typeof(AudioCWSignal))]
     [XmlInclude(typeof(AudioThdMeasure))]
