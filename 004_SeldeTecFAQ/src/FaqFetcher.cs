@@ -620,7 +620,6 @@ namespace SeldeTec.FAQ
                 if (string.CompareOrdinal(this.SearchCache.SelectedCategory, WhatsNewCategoryInformation) == 0)
                 {
                     // Whats New-service.
-                    this.Client.DownloadDataCompleted += this.FetchFaqListCallback;
                     path += "whatsnew/";
                     if (string.IsNullOrEmpty(this.SearchCache.SelectedProduct))
                     {

@@ -45,7 +45,6 @@ namespace Microsoft.Antares
                 field.SetValue(command, this.services.First(field.FieldType.IsInstanceOfType));
             }
 
-            cancellationToken.ThrowIfCancellationRequested();
             command.CancellationToken = cancellationToken;
             command.Run();
         }
