@@ -125,6 +125,15 @@ namespace Nokia.NtaBlockLibrary
             info.AddValue("audioPoints", this.audioPoints);
         }
 
+        /// <summary>
+        /// Binary deserialization: reads back the keys GetObjectData writes.
+        /// </summary>
+        protected AudioMeasList(SerializationInfo info, StreamingContext context)
+        {
+            this.mic = (AudioInputChannel)info.GetValue("mic", typeof(AudioInputChannel));
+            this.audioPoints = (List<AudioPoint>)info.GetValue("audioPoints", typeof(List<AudioPoint>));
+        }
+
         #endregion
     }
 }

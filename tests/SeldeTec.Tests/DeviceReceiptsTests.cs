@@ -184,6 +184,10 @@ namespace SeldeTec.Tests
             Assert.StartsWith("ID;P", slkText);
             Assert.Contains("C;Y9;X2;K\"Display\"", slkText);
             Assert.Contains("C;Y9;X3;K\"Failed\"", slkText);
+            Assert.Contains("C;Y5;X2;K\"Out of warranty\"", slkText);
+            this.connectivity.SelectedDevice.GetWarranty().SetWarranty(WarrantyInfo.WarrantyStateType.Valid, null, "en-GB");
+            this.logic.SaveTestSetResults(NewTestSet(), "rcp", this.warranty.Warranty, this.warranty.Vid).ExportToSlk(slk);
+            Assert.Contains("C;Y5;X2;K\"Valid in this country\"", File.ReadAllText(slk));
             Assert.Contains("Your device has been updated from 1.5.0.100 to 2.1.0.200 (OS 10.0.14393.0).", receipt.SoftwareUpdateLocalized);
             Assert.Equal(receipt.ToString() + Environment.NewLine, File.ReadAllText(csv));
             Assert.Contains("1; Display; Failed; checked twice", receipt.ToString());

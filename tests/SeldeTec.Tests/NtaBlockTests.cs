@@ -185,6 +185,10 @@ namespace SeldeTec.Tests
             var dacBack = BinaryRoundTrip(dac);
             Assert.Equal(Values(dac), Values(dacBack));
             Assert.Equal(-20, dacBack.AudioPoints.Single().AudioLevel);
+            var audio = new AudioMeasList(12, new List<AudioPoint> { new AudioPoint { Frequency = 1000, AudioLevel = -20 }, new AudioPoint { Frequency = 3000, AudioLevel = 7 } });
+            var audioBack = BinaryRoundTrip(audio);
+            Assert.Equal(audio.Mic, audioBack.Mic);
+            Assert.Equal(audio.AudioPoints.Select(Values), audioBack.AudioPoints.Select(Values));
         }
 
         [Fact]

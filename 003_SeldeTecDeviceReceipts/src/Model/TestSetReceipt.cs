@@ -198,7 +198,7 @@ namespace SeldeTec.DeviceReceipts.Model
             builder.AppendLine(String.Format("C;Y4;X1;K\"{0}\"", LocalizationManager.GetTranslation("DateTable")));
             builder.AppendLine(String.Format("C;Y4;X2;K\"{0}\"", Updated));
             builder.AppendLine(String.Format("C;Y5;X1;K\"{0}\"", LocalizationManager.GetTranslation("WarrantyTable")));
-            builder.AppendLine(String.Format("C;Y5;X2;K\"{0}\"", Warranty));
+            builder.AppendLine(String.Format("C;Y5;X2;K\"{0}\"", Warranty.ToLocalizedString()));
             builder.AppendLine(String.Format("C;Y6;X1;K\"{0}\"", LocalizationManager.GetTranslation("SoftwareUpdateTable")));
             builder.AppendLine(String.Format("C;Y6;X2;K\"{0}\"", SwUpdaterReport == null ? "-" : SoftwareUpdateLocalized));
 
