@@ -49,7 +49,7 @@ namespace Nokia.NtaBlockLibrary
         private PropertyInfo[] SavedProperties()
         {
             return GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public)
-                .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0 && p.GetSetMethod() != null)
+                .Where(p => p.CanRead && p.GetIndexParameters().Length == 0 && p.GetSetMethod() != null)
                 .ToArray();
         }
     }

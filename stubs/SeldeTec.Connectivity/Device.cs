@@ -73,9 +73,9 @@ namespace SeldeTec.Connectivity
 
         public string ReadPsn() { return Read(this.Psn, "PSN"); }
 
-        public bool RdCertificateAvailable() { return Read(this.RdCertificate, "RD certificate"); }
+        public bool RdCertificateAvailable() { return Read(this.RdCertificate, "RD certificate").Value; }
 
-        public int ReadBatteryLevel() { return Read(this.BatteryLevel, "battery level"); }
+        public int ReadBatteryLevel() { return Read(this.BatteryLevel, "battery level").Value; }
 
         public bool IsInNormalMode() { return this.Mode == DeviceMode.Normal; }
 
@@ -195,16 +195,6 @@ namespace SeldeTec.Connectivity
             }
 
             return value;
-        }
-
-        private static int Read(int? value, string what)
-        {
-            return Read<int?>(value, what).Value;
-        }
-
-        private static bool Read(bool? value, string what)
-        {
-            return Read<bool?>(value, what).Value;
         }
 
         private void SwitchTo(DeviceMode mode, string uefiApp, CancellationToken token)
