@@ -187,8 +187,8 @@ namespace SeldeTec.DeviceConnection
         }
 
         /// <summary>
-        /// The first call fills the list from connectivity; later calls return the live list, which
-        /// event handlers may change once the lock is released.
+        /// The first call fills the list from connectivity; each call returns a copy taken under the
+        /// lock, so later connect and disconnect events do not change it.
         /// </summary>
         public ICollection<Connection> GetAllConnections()
         {
@@ -198,9 +198,9 @@ namespace SeldeTec.DeviceConnection
                 {
                     RefreshAllConnections();
                 }
-            }
 
-            return allConnections;
+                return allConnections.ToList();
+            }
         }
 
         public void RefreshConnections()

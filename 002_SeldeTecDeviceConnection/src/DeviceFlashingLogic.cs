@@ -104,8 +104,8 @@ namespace SeldeTec.DeviceConnection
             ReadUefiInfo();
 
             connectivity.SelectedDevice.UefiRebootToPhoneInfoApp();
-            // Up to 10 tries with 500 ms pauses after failed reads, about 5 s at most, then a
-            // TimeoutException.
+            // Up to 10 tries with 500 ms pauses after failed or other-app reads, about 5 s at most,
+            // then a TimeoutException.
             WaitForUefiApplication(PhoneInfoAppName, 10, 500);
 
 
@@ -193,8 +193,8 @@ namespace SeldeTec.DeviceConnection
         }
 
         /// <summary>
-        /// An app reported under another name counts as a failed try, but the loop does not sleep
-        /// for it, only for exceptions.
+        /// An app reported under another name counts as a failed try, and the loop sleeps after it
+        /// as after an exception.
         /// </summary>
         private void WaitForUefiApplication(string appName, int maxTries = 10, int sleepTime = 500)
         {
@@ -210,6 +210,7 @@ namespace SeldeTec.DeviceConnection
                         Tracer<DeviceFlashingLogic>.WriteInformation("Uefi application '{0}' is ready", appName);
                         return;
                     }
+                    Thread.Sleep(sleepTime);
                 }
                 catch (Exception)
                 {

@@ -368,19 +368,20 @@ namespace SeldeTec.DeviceConnection
             {
                 var info = device.GetWarranty();
                 // No network means the check never really ran, so the state stays NotChecked
-                // rather than NotValid.
+                // rather than NotValid. A failure is stored with an empty location, as for an IMEI
+                // read failure, so the next request for the same region asks again.
                 if(!NetworkInterface.GetIsNetworkAvailable())
                 {
-                    info.SetWarranty(WarrantyInfo.WarrantyStateType.NotChecked, new NoInternetConnectionException(), WarrantyLocation);
+                    info.SetWarranty(WarrantyInfo.WarrantyStateType.NotChecked, new NoInternetConnectionException(), string.Empty);
                 }
                 else if(exception.Message.ToLower().Contains("invalid response from device") || exception.Message.ToLower().Contains("value cannot be null") || exception.Message.ToLower().Contains("could not get response"))
                 {
-                    info.SetWarranty(WarrantyInfo.WarrantyStateType.NotChecked, new ReadingDeviceInfoException(), WarrantyLocation);
+                    info.SetWarranty(WarrantyInfo.WarrantyStateType.NotChecked, new ReadingDeviceInfoException(), string.Empty);
                     Tracer<WarrantyCheckLogic>.WriteError(exception);
                 }
                 else
                 {
-                    info.SetWarranty(WarrantyInfo.WarrantyStateType.NotValid, exception, WarrantyLocation);
+                    info.SetWarranty(WarrantyInfo.WarrantyStateType.NotValid, exception, string.Empty);
                     Tracer<WarrantyCheckLogic>.WriteError(exception);
                 }
             }

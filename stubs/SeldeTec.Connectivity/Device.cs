@@ -57,6 +57,9 @@ namespace SeldeTec.Connectivity
         /// <summary>How long each of the twenty steps of a flash or a RAM install takes.</summary>
         public int StepMilliseconds { get; set; }
 
+        /// <summary>How long a reboot into PhoneInfoApp takes; until then the phone reports the app it left.</summary>
+        public int RebootMilliseconds { get; set; }
+
         public string ReadProductType() { return Read(this.ProductType, "product type"); }
 
         public string ReadProductCode() { return Read(this.ProductCode, "product code"); }
@@ -117,7 +120,14 @@ namespace SeldeTec.Connectivity
         public void UefiRebootToPhoneInfoApp()
         {
             this.RequireUefiApp(null);
-            this.UefiApp = "PhoneInfoApp";
+            if (this.RebootMilliseconds == 0)
+            {
+                this.UefiApp = "PhoneInfoApp";
+                return;
+            }
+
+            int reboot = this.RebootMilliseconds;
+            new Thread(() => { Thread.Sleep(reboot); this.UefiApp = "PhoneInfoApp"; }) { IsBackground = true }.Start();
         }
 
         public void PhoneInfoAppContinueBoot()

@@ -91,6 +91,12 @@ namespace SeldeTec.Tests
             Assert.False(logic.IsDeviceSelected());
             Assert.Null(logic.SelectedConnection);
             Assert.False(logic.CheckIfFuseServiceIsRunning());
+            foreach (var connection in logic.GetAllConnections())
+            {
+                UsbConnectivity.Disconnect(connection.ConnectionId);
+            }
+
+            Assert.Empty(logic.GetAllConnections());
             logic.Dispose();
         }
 
@@ -220,6 +226,7 @@ namespace SeldeTec.Tests
             device.Mode = DeviceMode.Uefi;
             device.UefiApp = "BootManager";
             device.Imei = null;
+            device.RebootMilliseconds = 300;
             RecoveryInfo info = logic.ReadDeadPhoneInfo();
             Assert.Equal(new[] { "RM-1045", "059V0Z1", string.Empty }, new[] { info.ProductType, info.ProductCode, info.Imei });
             Assert.Equal("FlashApp", device.UefiApp);

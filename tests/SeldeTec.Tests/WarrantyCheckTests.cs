@@ -81,6 +81,9 @@ namespace SeldeTec.Tests
             this.logic.CheckWarrantyAsync().Wait();
             Assert.Equal(WarrantyState.NotValid, this.logic.Warranty.State);
             Assert.NotNull(this.logic.Warranty.Exception);
+            this.device.Imei = "351111111111111";
+            this.logic.CheckWarrantyAsync().Wait();
+            Assert.Equal(WarrantyState.ValidInThisCountry, this.logic.Warranty.State);
 
             this.logic.ResetDeviceInfo();
             Assert.Equal(WarrantyState.NotChecked, this.logic.Warranty.State);
