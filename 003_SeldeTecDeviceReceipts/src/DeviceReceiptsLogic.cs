@@ -276,10 +276,13 @@ namespace SeldeTec.DeviceReceipts
                 deserialized = Converter.Convert(oldTestSet);
             }
 
-            File.Delete(file);
-
-            // saving with default ReportPath
-            SaveTestSetResults(deserialized, ReportPath, Path.GetFileName(file));
+            // saving with default ReportPath first, so a failed save keeps the old file; the old
+            // file is deleted unless the new one was written in its place
+            var saved = SaveTestSetResults(deserialized, ReportPath, Path.GetFileName(file));
+            if (!string.Equals(Path.GetFullPath(saved.Filename), Path.GetFullPath(file), StringComparison.OrdinalIgnoreCase))
+            {
+                File.Delete(file);
+            }
 
             return deserialized;
         }

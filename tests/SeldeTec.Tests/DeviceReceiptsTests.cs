@@ -69,6 +69,7 @@ namespace SeldeTec.Tests
             display.Errors.Add(new InvalidOperationException("Dead pixels & lines"));
             display.AdditionalInfo.Add("checked twice");
             testSet.Test(TestType.Test.Vibra).Result = TestReport.ResultType.Pass;
+            testSet.Test(TestType.Test.Vibra).AdditionalInfo.Add("hums {low}");
             return testSet;
         }
 
@@ -139,6 +140,10 @@ namespace SeldeTec.Tests
                 }
             }
 
+            this.logic.RefreshTestReportPath(Path.Combine(this.folder, "missing"));
+            Assert.Empty(this.logic.LoadReceipts("rcp"));
+            Assert.True(File.Exists(Path.Combine(localData, "old2.rcp")));
+            this.logic.RefreshTestReportPath(Path.Combine(this.folder, "reports"));
             var receipts = this.logic.LoadReceipts("rcp").OfType<TestSetReceipt>().ToList();
             Assert.Equal(2, receipts.Count);
             foreach (var receipt in receipts)
@@ -191,10 +196,11 @@ namespace SeldeTec.Tests
             Assert.Contains("Your device has been updated from 1.5.0.100 to 2.1.0.200 (OS 10.0.14393.0).", receipt.SoftwareUpdateLocalized);
             Assert.Equal(receipt.ToString() + Environment.NewLine, File.ReadAllText(csv));
             Assert.Contains("1; Display; Failed; checked twice", receipt.ToString());
+            Assert.Contains("2; Vibration; Passed; hums {low}", receipt.ToString());
             Assert.Contains("Warranty: Out of warranty", receipt.ToString());
             Assert.Contains("VID: Not valid: no VID", receipt.ToString());
             Assert.Contains("Software version: 1.5.0.100 (OS 8.10) (Out of date)", receipt.ToString());
-            Assert.Contains("Your device has not been updated from 1.5.0.100.", update.SoftwareUpdateLocalized);
+            Assert.Contains("Your device has not been updated to 2.1.0.200 (OS 10.0.14393.0).", update.SoftwareUpdateLocalized);
             Assert.Contains("cable", update.SoftwareUpdateLocalized);
             Assert.Equal(receipt.Updated.ToString(System.Globalization.CultureInfo.CurrentUICulture.DateTimeFormat), receipt.LocalizedUpdated);
             foreach (var file in new[] { xml, swXml, all })

@@ -14,14 +14,13 @@ namespace SeldeTec.DeviceReceipts.Model
         {
             try
             {
-                if (string.IsNullOrEmpty(fromSwVersion))
+                if (string.IsNullOrEmpty(fromSwVersion) || !success)
                 {
                     var translation2 = success ? "YourDeviceHasBeenUpdated" : "YourDeviceHasNotBeenUpdated";
                     return string.Format(LocalizationManager.GetTranslation(translation2), FormatSwAndAkVersions(toSwVersion, toAkVersion));
                 }
 
-                var translation3 = success ? "YourDeviceHasBeenUpdatedFromTo" : "YourDeviceHasNotBeenUpdated";
-                return string.Format(LocalizationManager.GetTranslation(translation3), FormatSwAndAkVersions(fromSwVersion, fromAkVersion), FormatSwAndAkVersions(toSwVersion, toAkVersion));
+                return string.Format(LocalizationManager.GetTranslation("YourDeviceHasBeenUpdatedFromTo"), FormatSwAndAkVersions(fromSwVersion, fromAkVersion), FormatSwAndAkVersions(toSwVersion, toAkVersion));
             }
             catch (Exception ex)
             {

@@ -160,9 +160,7 @@ namespace SeldeTec.DeviceReceipts.Model
                 // Numbering starts at 1. Comment text is written as is, so semicolons or line
                 // breaks in it break the column layout.
                 string str = String.Format("{0}; {1}; {2}; {3}", j, TestReport.DisplayName(report.Test), TestReport.DisplayResult(report.Result), report.Comment);
-                // The row is formatted a second time, so any brace in a test name or comment
-                // throws FormatException.
-                builder.AppendLine(String.Format(str));
+                builder.AppendLine(str);
                 j++;
             }
 
