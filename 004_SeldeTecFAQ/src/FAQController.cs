@@ -170,9 +170,12 @@ namespace SeldeTec.FAQ
         {
             try
             {
-                // ContentSaved is raised only after the write step. A failed write is logged and
-                // swallowed inside SaveContentToFile, so this still returns true.
-                SaveContentToFile(contentPath, Resources.Resources.FAQContentEmpty);
+                // ContentSaved is raised only after a successful write. A failed write is logged
+                // inside SaveContentToFile and returns false.
+                if (!SaveContentToFile(contentPath, Resources.Resources.FAQContentEmpty))
+                {
+                    return false;
+                }
 
                 if (ContentSaved != null)
                 {
@@ -380,9 +383,8 @@ namespace SeldeTec.FAQ
                 // XDocument.ToString omits the declaration, so the doctype is added by hand.
                 string data = "<!DOCTYPE html>\n" + xhtml;
                 bool rval = SaveContentToFile(contentPath, data);
-                // ContentSaved is raised even when the write failed; the caller should check the
-                // return value.
-                if (ContentSaved != null)
+                // ContentSaved is raised only when the write succeeded.
+                if (rval && ContentSaved != null)
                 {
                     ContentSaved(this, new EventArgs());
                 }

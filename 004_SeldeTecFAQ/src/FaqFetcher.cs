@@ -378,7 +378,7 @@ namespace SeldeTec.FAQ
         }
         private static string RemoveIllegalCharacters(string str)
         {
-            str = str.Replace("\n", string.Empty);
+            str = str.Replace("\n", " ");
             return str;
         }
         // Create proper struct of information.
@@ -534,7 +534,7 @@ namespace SeldeTec.FAQ
                     // From fetched data, extract info strings into FAQ objects.
                     byte[] data = e.Result;
                     string content = Encoding.UTF8.GetString(data);
-                    content = content.Replace("\n", string.Empty);
+                    content = content.Replace("\n", " ");
                     XDocument htmlDoc = XDocument.Parse(content);
                     {
                         htmlDoc.Declaration = null;
@@ -704,7 +704,7 @@ namespace SeldeTec.FAQ
                         this.ResultFAQList.Add(obj); // Store objects.
                     }
                 }
-                catch (XmlException exception)
+                catch (Exception exception) // Malformed XML, or no results or items element.
                 {
                     this.Error = exception;
                     this.FetcherState = FETCHERSTATE.FAIL;
@@ -856,8 +856,9 @@ namespace SeldeTec.FAQ
                     this.FetcherState = FETCHERSTATE.FAIL;
                     return; // Old FAQObjects remains.
                 }
-                catch (Exception)
+                catch (Exception exception) // No results or valuelist element, for example.
                 {
+                    this.Error = exception;
                     this.FetcherState = FETCHERSTATE.FAIL;
                     return;
                 }
@@ -981,18 +982,28 @@ namespace SeldeTec.FAQ
 
         private void FetchMonitorTask(FETCHERSTATE fetchType)
         {
-            // Limit fetch life maximum
+            // Limit fetch life maximum; the fetch thread ends once the download has started, so the
+            // state tells whether the fetch is still running.
             for (int remainTime = MaxFetchTimeMilliseconds; 
-                     remainTime > 0 && this.faqThread.IsAlive && this.FetcherState == fetchType;
+                     remainTime > 0 && this.FetcherState == fetchType;
                      remainTime -= FetchCheckTimeStepMilliseconds)
             {
-                this.faqThread.Join(FetchCheckTimeStepMilliseconds); // try again always in this interval.
+                Thread.Sleep(FetchCheckTimeStepMilliseconds); // try again always in this interval.
             }
 
-            if (this.faqThread.IsAlive && this.FetcherState == fetchType) // Check if fetch reached timelimit and is still running.
+            if (this.FetcherState == fetchType) // Check if fetch reached timelimit and is still running.
             {
+                // Aborted before the state changes, so a fetch started by a FAIL handler is not
+                // aborted in its place. The download that timed out is cancelled and reports back
+                // no more, so a later fetch of the same type does not take its answer.
                 this.Error = new TimeoutException("Application timed out."); // Fetch took too long
-                this.FetchFailAbort();
+                this.FetchAbort();
+                WebClient timedOut = this.Client;
+                timedOut.DownloadDataCompleted -= this.FetchFaqListCallback;
+                timedOut.DownloadDataCompleted -= this.FetchFaqContentCallback;
+                timedOut.DownloadDataCompleted -= this.FetchMetaCallback;
+                timedOut.CancelAsync();
+                this.FetcherState = FETCHERSTATE.FAIL;
             }
         }
     }

@@ -5,6 +5,7 @@ namespace SeldeTec.Tests
     using System.Globalization;
     using System.IO;
     using System.Linq;
+    using System.Net;
     using System.Security.Cryptography;
     using System.Threading;
 
@@ -97,6 +98,28 @@ namespace SeldeTec.Tests
             }
         }
 
+        /// <summary>Takes the content server's port; answers one request with the body, or none when it is null.</summary>
+        private static HttpListener Server(string body)
+        {
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + WebServiceFixture.Port + "/");
+            listener.Start();
+            if (body != null)
+            {
+                listener.BeginGetContext(
+                    result =>
+                    {
+                        var response = listener.EndGetContext(result).Response;
+                        byte[] bytes = System.Text.Encoding.UTF8.GetBytes(body);
+                        response.OutputStream.Write(bytes, 0, bytes.Length);
+                        response.Close();
+                    },
+                    null);
+            }
+
+            return listener;
+        }
+
         private static void LoadProducts()
         {
             EventHandler handler = null;
@@ -146,6 +169,16 @@ namespace SeldeTec.Tests
 
                 Assert.IsAssignableFrom<System.Xml.XmlException>(Error(() => Controller.FetchFaqContent(items[1], new CultureInfo("en-US"))));
                 Assert.Equal(FETCHERSTATE.IDLE, Controller.Fetcher.FetcherState);
+            }
+
+            using (Server("<results/>"))
+            {
+                Assert.IsType<NullReferenceException>(Error(() => Controller.FetchFaqList(new CultureInfo("en-US"))));
+            }
+
+            using (Server(null))
+            {
+                Assert.IsType<TimeoutException>(Error(() => Controller.FetchMeta(SEARCHFIELD.PRODUCT, new SearchObject())));
             }
 
             Assert.IsType<System.Net.WebException>(Error(() => Controller.FetchMeta(SEARCHFIELD.PRODUCT, new SearchObject())));
