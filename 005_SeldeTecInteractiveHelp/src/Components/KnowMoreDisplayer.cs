@@ -42,8 +42,9 @@ namespace SeldeTec.InteractiveHelp.Components
             AddChildToDisplayPanel(knowMoreOverlayRect.Rectangle);
 
             // A new tooltip is built on each call and starts transparent until the fade below
-            // reaches it.
-            knowMoreToolTipOnTop = new LearnMoreToolTip();
+            // reaches it. The handlers below keep to this call's tooltip, which a later Show, a
+            // close or Remove may already have taken out of the field.
+            var toolTip = knowMoreToolTipOnTop = new LearnMoreToolTip();
             AddChildToDisplayPanel(knowMoreToolTipOnTop);
             knowMoreToolTipOnTop.LearnMoreHeader.Text = header;
             knowMoreToolTipOnTop.LearnMoreText.Text = text;
@@ -63,7 +64,7 @@ namespace SeldeTec.InteractiveHelp.Components
             // sequence: 250 ms, then 500 ms.
             overlayRectAnimation.Completed += (s, a) =>
             {
-                knowMoreToolTipOnTop.BeginAnimation(UIElement.OpacityProperty, learnMoreToolTipAnimation);
+                toolTip.BeginAnimation(UIElement.OpacityProperty, learnMoreToolTipAnimation);
             };
 
             // The animation runs on the caller's overlay rectangle, not on the dimming rectangle
@@ -73,8 +74,11 @@ namespace SeldeTec.InteractiveHelp.Components
             knowMoreToolTipOnTop.CloseButton.Click += (o, eventArgs) =>
             {
                 RemoveChildFromDisplayPanel(knowMoreOverlayRect.Rectangle);
-                RemoveChildFromDisplayPanel(knowMoreToolTipOnTop);
-                knowMoreToolTipOnTop = null;
+                RemoveChildFromDisplayPanel(toolTip);
+                if (knowMoreToolTipOnTop == toolTip)
+                {
+                    knowMoreToolTipOnTop = null;
+                }
             };
         }
 
