@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
+using System.Runtime.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
 
 namespace Nokia.NtaBlockLibrary
@@ -17,12 +18,21 @@ namespace Nokia.NtaBlockLibrary
     ///       &lt;Ber type="SInt16"&gt;0&lt;/Ber&gt;
     ///   &lt;/Cdma2kRXFerResponse&gt;
     /// </code>
+    [Serializable]
     public sealed class Cdma2kRXFerResponse : Cdma2kResponseSubBlock
     {
         /// <summary>
         /// Standard constructor
         /// </summary>
         public Cdma2kRXFerResponse()
+        {
+        }
+
+        /// <summary>
+        /// Binary deserialization: SubBlock restores the fields.
+        /// </summary>
+        private Cdma2kRXFerResponse(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
+using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using Nokia.NtaBlockLibrary.UISupport;
 
@@ -29,6 +30,11 @@ namespace Nokia.NtaBlockLibrary
         /// <param name="info"></param>
         protected Cdma2kResponseSubBlock( int status, int info )
             : base( status, info )
+        {
+        }
+
+        protected Cdma2kResponseSubBlock(SerializationInfo info, StreamingContext context)
+            : base(info, context)
         {
         }
 

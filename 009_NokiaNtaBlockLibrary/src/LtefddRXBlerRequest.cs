@@ -236,8 +236,8 @@ namespace Nokia.NtaBlockLibrary
         /// <returns></returns>
         public double GetTimeInMilliseconds()
         {
-            // Example: a duration of 1000 gives 1000 × 3.66412213740458e-06 × 1000 ≈ 3.664 ms.
-            double newValue = duration * 3.66412213740458e-06 * 1000.0;
+            // Duration counts 1 µs steps, so a duration of 1000 gives 1 ms.
+            double newValue = duration / 1000.0;
             return newValue;
         }
     }

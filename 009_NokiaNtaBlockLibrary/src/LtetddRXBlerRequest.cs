@@ -232,8 +232,8 @@ namespace Nokia.NtaBlockLibrary
         /// <returns></returns>
         public double GetTimeInMilliseconds()
         {
-            // Example: a duration of 1000 gives 1000 × 3.66412213740458e-06 × 1000 ≈ 3.664 ms.
-            double newValue = duration * 3.66412213740458e-06 * 1000.0;
+            // Duration counts 1 ms LTE subframes, so a duration of 1000 gives 1000 ms.
+            double newValue = duration;
             return newValue;
         }
     }

@@ -40,7 +40,8 @@ namespace Nokia.NtaBlockLibrary
         }
 
         /// <summary>
-        /// Marked NonSerialized, so binary serialization leaves this value out.
+        /// Marked NonSerialized, but SubBlock's GetObjectData writes the Information property, so
+        /// binary serialization keeps this value.
         /// </summary>
         [NonSerialized]
         private ushort information;

@@ -122,6 +122,7 @@ namespace SeldeTec.Tests
             Assert.NotSame(fer, ferCopy);
             Assert.Equal(Values(fer), Values(ferCopy));
             Assert.Equal(new object[] { 0, 7, Cdma2kBand.CDMA2K_5, "160", (short)12 }, new object[] { ferCopy.Status, ferCopy.Info, ferCopy.RFBand, ferCopy.Channel, ferCopy.Ber });
+            Assert.Equal(Values(fer), Values(BinaryRoundTrip(fer)));
         }
 
         [Fact]
@@ -229,10 +230,11 @@ namespace SeldeTec.Tests
         public void HelpersConvertLevelsTimesAndBandTexts()
         {
             Assert.Equal(-60.0, FddRequest().GetExpectedLevelInDbm());
-            Assert.Equal(3.664, FddRequest().GetTimeInMilliseconds(), 3);
+            Assert.Equal(1.0, FddRequest().GetTimeInMilliseconds(), 3);
             var tdd = new LtetddRXBlerRequest(LteBand.Band40, "1", RFSignalPath.MainPath, 512, 10000, 9, 2000, 0);
             Assert.Equal(2.0, tdd.GetExpectedLevelInDbm());
-            Assert.Equal(7.328, tdd.GetTimeInMilliseconds(), 3);
+            Assert.Equal(2000.0, tdd.GetTimeInMilliseconds(), 3);
+            Assert.Equal(0.000275, Nokia.NtaBlockLibrary.SignalAdaption.Constant.tdscdma3SpecialSlotsTimeSec, 9);
             Assert.Equal(TdScdmaBand.BandIII, new TdScdmaTestBlock("band iii", "1").RFBand);
             Assert.Equal(TdScdmaBand.BandVI, new TdScdmaTestBlock("5", "1").RFBand);
             Assert.Throws<NtaBlockException>(() => new TdScdmaTestBlock("6", "1"));

@@ -32,9 +32,9 @@ namespace Nokia.NtaBlockLibrary.SignalAdaption
         public static double tdscdmaSlotTimeSec = 0.000675;
         public static double tdscdmaChipTimeSec = 7.8125E-07;
         /// <summary>
-        /// Time left in a frame after seven regular slots: 0.01 - 7 * 0.000675 = 0.005275 s.
+        /// Time left in a subframe after seven regular slots: 0.005 - 7 * 0.000675 = 0.000275 s.
         /// </summary>
-        public static double tdscdma3SpecialSlotsTimeSec = tdscdmaFrameTimeSec - (tdscdmaSlotTimeSec * 7.0);
+        public static double tdscdma3SpecialSlotsTimeSec = tdscdmaSubFrameTimeSec - (tdscdmaSlotTimeSec * 7.0);
         public static double lteSampleRate_ms = 5.208333333333334E-05;
     }
 }
