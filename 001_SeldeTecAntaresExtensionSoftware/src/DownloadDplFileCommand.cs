@@ -64,8 +64,7 @@ namespace SeldeTec.AntaresExtension.SoftwareRepository
             this.Context.Execute(command, this.CancellationToken);
             // The returned path is built from the download folder and the file name, so it is
             // right only if DownloadFileCommand saves under that same name.
-            string dplFilePath = Path.Combine(this.downloadPath, dplFile.FileName);
-            return dplFilePath;
+            return Path.Combine(this.downloadPath, dplFile.FileName);
         }
 
         #endregion

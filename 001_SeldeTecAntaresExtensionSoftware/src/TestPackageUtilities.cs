@@ -109,7 +109,7 @@ namespace SeldeTec.AntaresExtension.SoftwareRepository
             // sequence rather than this exception.
             if (correctDplFiles == null)
             {
-                throw new InvalidOperationException(string.Format("Cannot locate proper test mode package for product type (RM) {0} (from {1} available).", productType, (packageFiles.Count())));
+                throw new InvalidOperationException(string.Format("Cannot locate proper test mode package for product type (RM) {0} (from {1} available).", productType, packageFiles.Count));
             }
 
             return correctDplFiles;
@@ -178,10 +178,10 @@ namespace SeldeTec.AntaresExtension.SoftwareRepository
             var computedChecksum = file.CalculateHashFor(fileInfo, digest.method);
             // The hash comes back as Base64 and is turned into lowercase hex to match the
             // package's digest format.
-            var calculatedHeaxValue = ToHexString(Convert.FromBase64String(computedChecksum));
+            var calculatedHexValue = ToHexString(Convert.FromBase64String(computedChecksum));
 
             // The case-insensitive compare accepts stored digests in upper or lower case hex.
-            if (string.Compare(calculatedHeaxValue, expectedChecksum, StringComparison.OrdinalIgnoreCase) != 0)
+            if (string.Compare(calculatedHexValue, expectedChecksum, StringComparison.OrdinalIgnoreCase) != 0)
             {
                 throw new InvalidOperationException(string.Format("File \"{0}\" has invalid checksum.", fileInfo.Name));
             }
