@@ -65,10 +65,10 @@ namespace SeldeTec.DeviceConnection
         {
             // Copies the delegate so that a handler removed on another thread cannot make the call
             // hit null.
-            var tmp = DeviceDisconnected;
-            if (tmp != null)
+            var handler = DeviceDisconnected;
+            if (handler != null)
             {
-                tmp(this, EventArgs.Empty);
+                handler(this, EventArgs.Empty);
             }
         }
     }

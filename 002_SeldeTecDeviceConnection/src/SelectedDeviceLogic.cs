@@ -335,10 +335,10 @@ namespace SeldeTec.DeviceConnection
 
         protected void OnWarrantyInfoChanged()
         {
-            var tmp = WarrantyInfoChanged;
-            if (tmp != null)
+            var handler = WarrantyInfoChanged;
+            if (handler != null)
             {
-                tmp(this, WarrantyInfo);
+                handler(this, WarrantyInfo);
             }
         }
 

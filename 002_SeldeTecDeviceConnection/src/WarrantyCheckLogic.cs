@@ -25,46 +25,13 @@ namespace SeldeTec.DeviceConnection
     public class WarrantyCheckLogic : ProxyHelper, ILogic
     {
         private readonly Connectivity.Connectivity connectivity;
-        private EventHandler connectionStatusChanged;
 
         public WarrantyCheckLogic(Connectivity.Connectivity connectivity)
         {
             this.connectivity = connectivity;
         }
 
-        public event EventHandler ConnectionStatusChanged
-        {
-            add
-            {
-                // Lock-free subscribe: combine into a new delegate and publish it only if the
-                // field still holds the delegate the combine was built from; if another thread
-                // swapped it in between, CompareExchange returns that newer value and the loop
-                // retries on it.
-                EventHandler handler;
-                EventHandler eventHandler = connectionStatusChanged;
-                do
-                {
-                    handler = eventHandler;
-                    var newHandler = (EventHandler)Delegate.Combine(handler, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange(ref connectionStatusChanged, newHandler, handler);
-
-                } while (eventHandler != handler);
-            }
-            remove
-            {
-                // Same compare-and-retry pattern as add, so a concurrent add and remove cannot
-                // drop each other's change.
-                EventHandler handler;
-                EventHandler eventHandler = connectionStatusChanged;
-                do
-                {
-                    handler = eventHandler;
-                    var newHandler = (EventHandler)Delegate.Remove(handler, value);
-                    eventHandler = System.Threading.Interlocked.CompareExchange(ref connectionStatusChanged, newHandler, handler);
-
-                } while (eventHandler != handler);
-            }
-        }
+        public event EventHandler ConnectionStatusChanged;
 
 
         protected override string ServerUrl
@@ -181,7 +148,7 @@ namespace SeldeTec.DeviceConnection
         {
             // Copy to a local first so a handler removed on another thread between the null check
             // and the call cannot leave a null delegate to invoke.
-            var handler = connectionStatusChanged;
+            var handler = ConnectionStatusChanged;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);
@@ -285,16 +252,16 @@ namespace SeldeTec.DeviceConnection
                 return;
             }
 
-            string URL_FORMAT = (System.Configuration.ConfigurationManager.AppSettings["WarrantyServiceAddress"] ?? "https://warranty-service.example") + "/api/wal/care/warranty/?locale={0}&deviceId={1}";
+            string urlFormat = (System.Configuration.ConfigurationManager.AppSettings["WarrantyServiceAddress"] ?? "https://warranty-service.example") + "/api/wal/care/warranty/?locale={0}&deviceId={1}";
 
             try
             {
                 // The service takes locales with an underscore, for example "en-US" becomes
                 // "en_US". Throws if WarrantyLocation is null, and that lands in the catch below.
                 string locale = WarrantyLocation.Replace("-", "_");
-                string url = String.Format(URL_FORMAT, locale, imei);
+                string url = String.Format(urlFormat, locale, imei);
 
-                HttpWebRequest request = (HttpWebRequest) WebRequest.CreateHttp(url);
+                HttpWebRequest request = WebRequest.CreateHttp(url);
 
                 request.Method = "GET";
 
