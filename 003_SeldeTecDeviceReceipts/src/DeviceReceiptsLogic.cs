@@ -141,26 +141,26 @@ namespace SeldeTec.DeviceReceipts
 
         private static TestSetReceipt SaveTestSetResults(TestSet testSet, string path, string reportFileName)
         {
-            var fileInfo = Path.Combine(path, reportFileName);
+            var filePath = Path.Combine(path, reportFileName);
 
-            using (var stream = new FileStream(fileInfo, FileMode.Create))
+            using (var stream = new FileStream(filePath, FileMode.Create))
             {
                 Serializer.Serialize(stream, testSet);
             }
 
-            return new TestSetReceipt(fileInfo, testSet);
+            return new TestSetReceipt(filePath, testSet);
         }
 
         private static SwUpdateReceipt SaveSwUpdateResults(SwUpdate softwareVersion, string path, string reportFileName)
         {
-            var fileInfo = Path.Combine(path, reportFileName);
+            var filePath = Path.Combine(path, reportFileName);
 
-            using (var stream = new FileStream(fileInfo, FileMode.Create))
+            using (var stream = new FileStream(filePath, FileMode.Create))
             {
                 Serializer.Serialize(stream, softwareVersion);
             }
 
-            return new SwUpdateReceipt(fileInfo, softwareVersion);
+            return new SwUpdateReceipt(filePath, softwareVersion);
         }
 
         private static IStoredReceipt LoadReceipt(string file)

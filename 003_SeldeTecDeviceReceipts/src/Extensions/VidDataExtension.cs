@@ -57,37 +57,37 @@ namespace SeldeTec.DeviceReceipts.Extensions
             var key = vidData.State.ConvertToLocalizationKey(true);
             var format = LocalizationManager.Instance().EnglishResource(key).ToString();
 
-            string format2;
+            string formatArgument;
             if (vidData.Exception == null)
             {
-                format2 = "0";
+                formatArgument = "0";
             }
             else if (vidData.Exception is InvalidCredentialException)
             {
-                format2 = "1";
+                formatArgument = "1";
             }
             else if (vidData.Exception is NoInternetConnectionException)
             {
-                format2 = "2";
+                formatArgument = "2";
             }
             else if (vidData.Exception.Message.ToLowerInvariant().Contains("invalid response from device"))
             {
-                format2 = "3";
+                formatArgument = "3";
             }
             else if (vidData.Exception.Message.ToLowerInvariant().Contains("value cannot be null"))
             {
-                format2 = "4";
+                formatArgument = "4";
             }
             else if (vidData.Exception.Message.ToLowerInvariant().Contains("device is not in normal"))
             {
-                format2 = "5";
+                formatArgument = "5";
             }
             else
             {
-                format2 = BaseDeviceInfoExtension.ExceptionToString(vidData.Exception);
+                formatArgument = BaseDeviceInfoExtension.ExceptionToString(vidData.Exception);
             }
 
-            return string.Format(format, format2);
+            return string.Format(format, formatArgument);
         }
 
         /// <summary>

@@ -155,12 +155,12 @@ namespace SeldeTec.DeviceReceipts.Model
 
             foreach (var type in types)
             {
-                var dn = TestReport.DisplayName(type);
-                data.Add(new CellData {Value = dn, Style = "bold"});
+                var displayName = TestReport.DisplayName(type);
+                data.Add(new CellData {Value = displayName, Style = "bold"});
                 data.Add(
                     new CellData
                     {
-                        Value = string.Format("{0}, {1}", dn, LocalizationManager.GetTranslation("TestComment")),
+                        Value = string.Format("{0}, {1}", displayName, LocalizationManager.GetTranslation("TestComment")),
                         Style = "bold"
                     }
                     );

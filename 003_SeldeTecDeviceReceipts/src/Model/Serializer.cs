@@ -415,7 +415,7 @@ namespace SeldeTec.DeviceReceipts.Model
             string productName = Deserialize(doc, "/SwUpdate/ProductName");
             BaseDeviceInfo.SoftwareData software = DeserializeSoftware(doc.SelectSingleNode("/SwUpdate/Software"));
             BaseDeviceInfo.SoftwareData update = DeserializeSoftware(doc.SelectSingleNode("/SwUpdate/Update"));
-            var swUpdate = new global::SeldeTec.DeviceConnection.Model.SwUpdate(productType, productCode, productName, imei, software, update)
+            var swUpdate = new SwUpdate(productType, productCode, productName, imei, software, update)
             {            
                 Warranty = DeserializeWarranty(doc.SelectSingleNode("/SwUpdate/Warranty")),
                 Vid = DeserializeVid(doc.SelectSingleNode("/SwUpdate/Vid")),
@@ -446,9 +446,8 @@ namespace SeldeTec.DeviceReceipts.Model
             if (node != null)
             {
                 testReports = new List<TestReport>();
-                foreach (object childNode in node.SelectNodes("TestReport"))
+                foreach (XmlNode child in node.SelectNodes("TestReport"))
                 {
-                    var child = childNode as XmlNode;
                     if (child != null)
                     {
                         // Enum.Parse throws on names that are not members, so renaming an enum
@@ -489,9 +488,8 @@ namespace SeldeTec.DeviceReceipts.Model
             // skipped.
             if (node.HasChildNodes)
             {
-                foreach (object childNode in node.ChildNodes)
+                foreach (XmlNode child in node.ChildNodes)
                 {
-                    var child = childNode as XmlNode;
                     Exception exception = DeserializeException(child);
                     if (exception != null)
                     {
@@ -574,9 +572,8 @@ namespace SeldeTec.DeviceReceipts.Model
             if (node.ChildNodes.Count > 0)
             {
                 report = new TestSet.Report();
-                foreach (object childNode in node.ChildNodes)
+                foreach (XmlNode child in node.ChildNodes)
                 {
-                    var child = (XmlNode)childNode;
                     string innerText = child.InnerText;
                     bool propertyValue;
                     DateTime timePropertyValue;
@@ -647,9 +644,8 @@ namespace SeldeTec.DeviceReceipts.Model
                 // Exception members are restored and derived-type properties are ignored.
                 type = typeof(Exception);
 
-                foreach (object childNode in node.SelectSingleNode("Properties").ChildNodes)
+                foreach (XmlNode child in node.SelectSingleNode("Properties").ChildNodes)
                 {
-                    var child = childNode as XmlNode;
                     var prop = type.GetProperty(child.Name);
                     // Read-only properties such as Message are written through a private field
                     // named with a leading underscore, matched without regard to case; this
@@ -685,9 +681,8 @@ namespace SeldeTec.DeviceReceipts.Model
             var info = new System.Collections.ObjectModel.Collection<string>();
             if (node != null && node.ChildNodes.Count > 0)
             {
-                foreach (object childNode in node.SelectNodes("Info"))
+                foreach (XmlNode child in node.SelectNodes("Info"))
                 {
-                    var child = childNode as XmlNode;
                     if (child != null)
                     {
                         // The text is decoded twice, once by the XML parser and once here, which

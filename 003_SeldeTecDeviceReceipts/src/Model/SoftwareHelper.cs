@@ -16,8 +16,8 @@ namespace SeldeTec.DeviceReceipts.Model
             {
                 if (string.IsNullOrEmpty(fromSwVersion) || !success)
                 {
-                    var translation2 = success ? "YourDeviceHasBeenUpdated" : "YourDeviceHasNotBeenUpdated";
-                    return string.Format(LocalizationManager.GetTranslation(translation2), FormatSwAndAkVersions(toSwVersion, toAkVersion));
+                    var translationKey = success ? "YourDeviceHasBeenUpdated" : "YourDeviceHasNotBeenUpdated";
+                    return string.Format(LocalizationManager.GetTranslation(translationKey), FormatSwAndAkVersions(toSwVersion, toAkVersion));
                 }
 
                 return string.Format(LocalizationManager.GetTranslation("YourDeviceHasBeenUpdatedFromTo"), FormatSwAndAkVersions(fromSwVersion, fromAkVersion), FormatSwAndAkVersions(toSwVersion, toAkVersion));

@@ -30,11 +30,11 @@ namespace SeldeTec.DeviceReceipts.Model
                     return String.Empty;
                 // The misspelled keys ("Verion") are the ones read from the report, so renaming
                 // them here would lose the versions.
-                var fromAkVerison = GetSwUpdaterReportValue("FromAkVersion");
-                var fromSwVerison = GetSwUpdaterReportValue("FromSwVerion");
-                var toAkVerison = GetSwUpdaterReportValue("ToAkVersion");
-                var toSwVerison = GetSwUpdaterReportValue("ToSwVerion");
-                return SoftwareHelper.GetSoftwareUpdateLocalized(fromSwVerison, fromAkVerison, toSwVerison, toAkVerison, true);
+                var fromAkVersion = GetSwUpdaterReportValue("FromAkVersion");
+                var fromSwVersion = GetSwUpdaterReportValue("FromSwVerion");
+                var toAkVersion = GetSwUpdaterReportValue("ToAkVersion");
+                var toSwVersion = GetSwUpdaterReportValue("ToSwVerion");
+                return SoftwareHelper.GetSoftwareUpdateLocalized(fromSwVersion, fromAkVersion, toSwVersion, toAkVersion, true);
             }
         }
 
