@@ -232,29 +232,29 @@ namespace SeldeTec.FAQ
             }
         }
 
-        private void Subscribe(FaqFetcher ff)
+        private void Subscribe(FaqFetcher faqFetcher)
         {
-            ff.FEvent += FetchEventHandler;
+            faqFetcher.FEvent += FetchEventHandler;
         }
 
         private void Fetch(FETCHERSTATE fetchType, SEARCHFIELD field, CultureInfo selectedLanguage, FAQObject faqObject = null, SearchObject search = null)
         {
-            SearchObject sobj;
+            SearchObject searchObject;
 
             if (search != null)
             { // use passed SearchObject
-                sobj = search;
+                searchObject = search;
             }
             else
             { // create empty SearchObject;
-                sobj = new SearchObject(selectedLanguage);
+                searchObject = new SearchObject(selectedLanguage);
             }
             // These three assignments overwrite the caller's SearchObject, so the passed object
             // keeps these values afterwards.
-            sobj.MetaField = field;
-            sobj.FetchType = fetchType;
-            sobj.FaqContentObject = faqObject;
-            FetchNow(sobj);
+            searchObject.MetaField = field;
+            searchObject.FetchType = fetchType;
+            searchObject.FaqContentObject = faqObject;
+            FetchNow(searchObject);
         }
 
         private void OnFetchingStateChange(FetchStateEvent fe)
@@ -372,8 +372,8 @@ namespace SeldeTec.FAQ
         {
             // The handler is copied first so that an unsubscribe between the check and the call
             // cannot cause a null call.
-            EventHandler<Exception> h = Errored;
-            if (h != null) { h(this, error); }
+            EventHandler<Exception> handler = Errored;
+            if (handler != null) { handler(this, error); }
         }
 
         private bool SaveContentToFile(XDocument xhtml)
@@ -382,13 +382,13 @@ namespace SeldeTec.FAQ
             {
                 // XDocument.ToString omits the declaration, so the doctype is added by hand.
                 string data = "<!DOCTYPE html>\n" + xhtml;
-                bool rval = SaveContentToFile(contentPath, data);
+                bool saved = SaveContentToFile(contentPath, data);
                 // ContentSaved is raised only when the write succeeded.
-                if (rval && ContentSaved != null)
+                if (saved && ContentSaved != null)
                 {
                     ContentSaved(this, new EventArgs());
                 }
-                return rval;
+                return saved;
             }
             catch (Exception ex)
             {

@@ -124,8 +124,7 @@ namespace SeldeTec.FAQ
         {
             get
             {
-                long timestamp = (long)(DateTime.UtcNow - StartOfEpoch).TotalMilliseconds;
-                return timestamp;
+                return (long)(DateTime.UtcNow - StartOfEpoch).TotalMilliseconds;
             }
         }
 
@@ -372,9 +371,7 @@ namespace SeldeTec.FAQ
         // Generates FAQ category key from the category name.
         private static string GenerateCategoryKey(Category category)
         {
-            string cateKey = category.Name;
-            return cateKey;
-
+            return category.Name;
         }
         private static string RemoveIllegalCharacters(string str)
         {
@@ -435,13 +432,13 @@ namespace SeldeTec.FAQ
                 if (!DateTime.TryParse(modifyDateStr, out modifyDate))
                 {
                     // Failed to parse given modify date, defaultly set 1.1.1970.
-                    modifyDate = new DateTime(1970, 1, 1);
+                    modifyDate = StartOfEpoch;
                 }
             }
             else
             {
                 // modifydate was missing, defaultly set 1.1.1970.
-                modifyDate = new DateTime(1970, 1, 1);
+                modifyDate = StartOfEpoch;
             }
 
             currElem = itemElem.Element("releasedate");
@@ -451,13 +448,13 @@ namespace SeldeTec.FAQ
                 if (!DateTime.TryParse(releaseDateStr, out releaseDate))
                 {
                     // Failed to parse given release date, defaultly set 1.1.1970.
-                    releaseDate = new DateTime(1970, 1, 1);
+                    releaseDate = StartOfEpoch;
                 }
             }
             else
             {
                 // releasedate was missing, defaultly set 1.1.1970.
-                releaseDate = new DateTime(1970, 1, 1);
+                releaseDate = StartOfEpoch;
             }
             currElem = itemElem.Element("apipath");
             if (currElem != null && currElem.Name == "apipath")
@@ -471,12 +468,10 @@ namespace SeldeTec.FAQ
                 xdbtime = currElem.Value;
             }
 
-            FAQObject obj = new FAQObject(
+            return new FAQObject(
                 id, type, source, locale, 
                 title, modifyDate, releaseDate, 
                 apipath, xdbtime);
-
-            return obj;
         }
         private void Dispose(bool disposing)
         {
@@ -762,19 +757,10 @@ namespace SeldeTec.FAQ
                  * This fetch cannot stop twice if abort came at the execution time.
                  * Therefore the fetch is started under the abort lock, so an abort happening meanwhile waits for it.
                  */
-                bool lockTaken = false;
-                try
+                lock (this.fetchAbortLock)
                 {
-                    Monitor.Enter(this.fetchAbortLock, ref lockTaken);
                     this.Client.DownloadDataCompleted += this.FetchMetaCallback;
                     this.Client.DownloadDataAsync(new Uri(path, UriKind.Relative));
-                }
-                finally
-                {
-                    if (lockTaken)
-                    {
-                        Monitor.Exit(this.fetchAbortLock);
-                    }
                 }
             }
             catch (Exception ex)
@@ -927,18 +913,9 @@ namespace SeldeTec.FAQ
             try
             {
                 // Lock against multiple aborting also.
-                bool lockTaken = false;
-                try
+                lock (this.fetchAbortLock)
                 {
-                    Monitor.Enter(this.fetchAbortLock, ref lockTaken);
                     faqThread.Abort(); // "client.CancelAsync()" is not used here.
-                }
-                finally
-                {
-                    if (lockTaken)
-                    {
-                        Monitor.Exit(this.fetchAbortLock);
-                    }
                 }
             }
             catch (ThreadAbortException)

@@ -70,15 +70,15 @@ namespace SeldeTec.FAQ.DataObjects
 
             // Each attribute is optional; a missing attribute leaves the field at its empty-string
             // default rather than null.
-            var tmp = categoryElem.Attribute("name");
-            if (tmp != null && tmp.Name == "name") category.Name = tmp.Value;
+            var attribute = categoryElem.Attribute("name");
+            if (attribute != null && attribute.Name == "name") category.Name = attribute.Value;
 
-            tmp = categoryElem.Attribute("description");
-            if (tmp != null && tmp.Name == "description")
-                category.Description = tmp.Value;
+            attribute = categoryElem.Attribute("description");
+            if (attribute != null && attribute.Name == "description")
+                category.Description = attribute.Value;
 
-            tmp = categoryElem.Attribute("features");
-            if (tmp != null && tmp.Name == "features") category.Features = tmp.Value;
+            attribute = categoryElem.Attribute("features");
+            if (attribute != null && attribute.Name == "features") category.Features = attribute.Value;
 
             // Value joins all descendant text of the element, so nested markup is flattened into
             // plain text here.

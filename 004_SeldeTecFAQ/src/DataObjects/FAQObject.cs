@@ -96,8 +96,7 @@ namespace SeldeTec.FAQ.DataObjects
             {
                 // The format follows the current thread culture, so the same date can read
                 // differently per user setting. A default DateTime gives the year-one date.
-                var mtime = modifiedDate.ToShortDateString();
-                return mtime;
+                return modifiedDate.ToShortDateString();
             }
         }
 
@@ -108,8 +107,7 @@ namespace SeldeTec.FAQ.DataObjects
         {
             get
             {
-                var mtime = publishingDate.ToShortDateString();
-                return mtime;
+                return publishingDate.ToShortDateString();
             }
         }
 

@@ -64,18 +64,18 @@ namespace SeldeTec.FAQ.DataObjects
 
             // Product fields are read from child elements, unlike Category, which reads
             // attributes.
-            var tmp = productElem.Element("id");
-            if (tmp != null && tmp.Name == "id") product.Id = tmp.Value;
+            var element = productElem.Element("id");
+            if (element != null && element.Name == "id") product.Id = element.Value;
 
-            tmp = productElem.Element("name");
-            if (tmp != null && tmp.Name == "name") product.Name = tmp.Value;
+            element = productElem.Element("name");
+            if (element != null && element.Name == "name") product.Name = element.Value;
 
-            tmp = productElem.Element("type");
-            if (tmp != null && tmp.Name == "type") product.Type = tmp.Value;
+            element = productElem.Element("type");
+            if (element != null && element.Name == "type") product.Type = element.Value;
 
-            tmp = productElem.Element("platform");
-            if (tmp != null && tmp.Name == "platform")
-                product.Platform = tmp.Value;
+            element = productElem.Element("platform");
+            if (element != null && element.Name == "platform")
+                product.Platform = element.Value;
 
             // Missing child elements leave fields empty, so several products can share an empty
             // Name.

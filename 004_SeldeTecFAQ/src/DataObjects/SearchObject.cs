@@ -58,13 +58,12 @@ namespace SeldeTec.FAQ.DataObjects
             {
                 // A null SelectedLanguage is resolved when read, so the result follows later
                 // changes to the current language.
-                CultureInfo culture = ((SelectedLanguage == null)
+                CultureInfo culture = SelectedLanguage == null
                                         ? LocalizationManager.Instance().CurrentLanguage
-                                        : SelectedLanguage);
+                                        : SelectedLanguage;
                 // Hyphens become underscores for URL parameters, for example "fi-FI" becomes
                 // "fi_FI".
-                string format = culture.IetfLanguageTag.Replace("-", "_");
-                return format;
+                return culture.IetfLanguageTag.Replace("-", "_");
             }
         }
 
