@@ -258,7 +258,7 @@ namespace SeldeTec.InteractiveHelp
                 IsEnabled = true,
                 Visibility = Visibility.Visible,
                 TextWrapping = TextWrapping.Wrap,
-                Background = new SolidColorBrush(Color.FromArgb((byte)153, (byte)255, (byte)255, (byte)255)),
+                Background = new SolidColorBrush(Color.FromArgb(153, 255, 255, 255)),
                 Margin = new Thickness(0,0,0,2),
             };
 
@@ -337,7 +337,7 @@ namespace SeldeTec.InteractiveHelp
         {
             // A new diagram is built on every click, so its text follows the current UI language.
             keysAndPartsWindow = new KeysAndPartsToolTip();
-            var doubleAnimation = new DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(1500))
+            var diagramAnimation = new DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(1500))
             {
                 EasingFunction =
                     new BackEase
@@ -348,7 +348,7 @@ namespace SeldeTec.InteractiveHelp
 
             // The backdrop fades to 0.7 while the diagram fades to 1, both over 1.5 s with a
             // slight overshoot from BackEase.
-            var doubleAnimation2 = new DoubleAnimation(0, 0.7, TimeSpan.FromMilliseconds(1500))
+            var backdropAnimation = new DoubleAnimation(0, 0.7, TimeSpan.FromMilliseconds(1500))
             {
                 EasingFunction =
                     new BackEase
@@ -357,8 +357,8 @@ namespace SeldeTec.InteractiveHelp
                     }
             };
 
-            grayRectangle.BeginAnimation(UIElement.OpacityProperty, doubleAnimation2);
-            keysAndPartsWindow.BeginAnimation(UIElement.OpacityProperty, doubleAnimation);
+            grayRectangle.BeginAnimation(UIElement.OpacityProperty, backdropAnimation);
+            keysAndPartsWindow.BeginAnimation(UIElement.OpacityProperty, diagramAnimation);
 
             // The backdrop is added first so the diagram is drawn above it.
             AddChildToDisplayPanel(grayRectangle);

@@ -32,9 +32,9 @@ namespace SeldeTec.InteractiveHelp.Components
         {
             ICollection<Path> paths = new System.Collections.ObjectModel.Collection<Path>();
 
-            foreach (var path in controlsWithHelp)
+            foreach (var control in controlsWithHelp)
             {
-                paths.Add(CreatePath(path));
+                paths.Add(CreatePath(control));
             }
 
             return paths;
