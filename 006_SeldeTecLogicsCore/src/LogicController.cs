@@ -37,12 +37,12 @@ namespace SeldeTec.Logics.Core
             this.SelectedDeviceLogic = new SelectedDeviceLogic(this.connectivity);
             this.ModeSwitcherLogic = new ModeSwitcherLogic(this.connectivity);
             // Receives the same SelectedDeviceLogic instance that the public property exposes, so
-            // both see the same selected device; build it after line 35.
+            // both see the same selected device; build it after SelectedDeviceLogic.
             this.DeviceTestsLogic = new DeviceTestsLogic(this.connectivity, this.SelectedDeviceLogic);
             this.WarrantyCheckLogic = new WarrantyCheckLogic(this.connectivity);
             this.DeviceImageLogic = new DeviceImageLogic();
             this.FiReReportLogic = new FiReReportLogic();
-            // Parts that take FiReConfigurationLogic must be built after it; moving line 31 below
+            // Parts that take FiReConfigurationLogic must be built after it; building it below
             // them would pass null.
             this.FwUpdateLogic = new SoftwareRepositoryLogic(this.FiReConfigurationLogic);
             this.TestModeInRamDeviceLogic = new TestModeInRamDeviceLogic(this.connectivity);
