@@ -227,8 +227,7 @@ namespace Nokia.NtaBlockLibrary
         {
             // The conversion is done on each call, so ExpectedLevel remains the single stored
             // value.
-            double dBm_value = NumberConversions.ConvertQ8ToDouble(expectedLevel);
-            return dBm_value;
+            return NumberConversions.ConvertQ8ToDouble(expectedLevel);
         }
         /// <summary>
         /// Calculates the time in ms.
@@ -237,8 +236,7 @@ namespace Nokia.NtaBlockLibrary
         public double GetTimeInMilliseconds()
         {
             // Duration counts 1 µs steps, so a duration of 1000 gives 1 ms.
-            double newValue = duration / 1000.0;
-            return newValue;
+            return duration / 1000.0;
         }
     }
 }

@@ -223,8 +223,7 @@ namespace Nokia.NtaBlockLibrary
         {
             // The conversion is done on each call, so ExpectedLevel remains the single stored
             // value.
-            double dBm_value = NumberConversions.ConvertQ8ToDouble(expectedLevel);
-            return dBm_value;
+            return NumberConversions.ConvertQ8ToDouble(expectedLevel);
         }
         /// <summary>
         /// Calculates time in ms.
@@ -233,8 +232,7 @@ namespace Nokia.NtaBlockLibrary
         public double GetTimeInMilliseconds()
         {
             // Duration counts 1 ms LTE subframes, so a duration of 1000 gives 1000 ms.
-            double newValue = duration;
-            return newValue;
+            return duration;
         }
     }
 }

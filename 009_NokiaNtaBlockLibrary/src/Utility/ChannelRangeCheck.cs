@@ -11,7 +11,7 @@ namespace Nokia.NtaBlockLibrary.Utility
             {
                 // The computed frequency is discarded; the call is made only for the exception it
                 // throws on an invalid band and channel pair.
-                ConvertChannelToFrequency.GetFrequency(band, (uint)channel);
+                ConvertChannelToFrequency.GetFrequency(band, channel);
             }
             catch (Exception exc)
             {
@@ -29,7 +29,7 @@ namespace Nokia.NtaBlockLibrary.Utility
         {
             try
             {
-                ConvertChannelToFrequency.GetFrequency(band, (uint)channel, Direction.Downlink);
+                ConvertChannelToFrequency.GetFrequency(band, channel, Direction.Downlink);
             }
             catch (Exception exc)
             {
@@ -46,7 +46,7 @@ namespace Nokia.NtaBlockLibrary.Utility
         {
             try
             {
-                ConvertChannelToFrequency.GetFrequency(band, (uint)channel, Direction.Downlink);
+                ConvertChannelToFrequency.GetFrequency(band, channel, Direction.Downlink);
             }
             catch (Exception exc)
             {
