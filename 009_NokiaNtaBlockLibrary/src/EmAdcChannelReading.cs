@@ -69,7 +69,7 @@ namespace Nokia.NtaBlockLibrary
         /// </summary>
         public void GetObjectData(SerializationInfo info, StreamingContext context)
         {
-            info.AddValue("logicalChannel", (object)this.adcLogicalChannel);
+            info.AddValue("logicalChannel", this.adcLogicalChannel);
             info.AddValue("numAverages", this.numOfAverages);
         }
 

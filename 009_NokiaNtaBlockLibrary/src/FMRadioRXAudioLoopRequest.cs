@@ -36,7 +36,7 @@ namespace Nokia.NtaBlockLibrary
             OutputGain = outputGain;
             // The ushort is cast bit for bit to the flag enum. Example: 6 sets bits 1 and 2 (IHF L
             // and IHF R).
-            OutputChannel = (AudioOutputChannel)(outputChannel);
+            OutputChannel = (AudioOutputChannel)outputChannel;
             FM_Mode = fm_mode;
         }
 
